@@ -1,0 +1,12 @@
+namespace Calvirel.BrabeLor.Models
+{
+    /// <summary>
+    /// The text a graphic can hold.
+    /// </summary>
+    public enum TextSupportType
+    {
+        None,
+        SingleLine,
+        MultiLine
+    }
+}
