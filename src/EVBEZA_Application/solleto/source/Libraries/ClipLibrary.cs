@@ -312,7 +312,7 @@ namespace Calvirel.BrabeLor.Libraries
             }
             if (!File.Exists(filePath))
             {
-                throw new ApplicationException(string.Format(Libraries.Properties.Resources.MSG_ClipFileMissing, filePath));
+                throw new ApplicationException(string.Format(Libraries.Properties.Resources.MSG_ClipFileMissing, Path.GetFileName(filePath), Path.GetDirectoryName(filePath)));
             }
 
             try
