@@ -187,6 +187,12 @@ namespace Calvirel.BrabeLor.Libraries
 				case LibraryName.StandardClips:
 				case LibraryName.CustomizeMixClips:
                 case LibraryName.CustomizeMixOutros:
+				case LibraryName.Picture:
+				case LibraryName.Video:
+				case LibraryName.Title:
+				case LibraryName.Logo:
+				case LibraryName.Intro:
+				case LibraryName.Outro:
 					library = CreateClipsLibrary();
 					break;
 				case LibraryName.Graphics:
