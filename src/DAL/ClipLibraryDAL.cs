@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Media.Imaging;
 using System.Xml.Linq;
 using Calvirel.BrabeLor.Models;
@@ -60,13 +61,12 @@ namespace Calvirel.BrabeLor.DAL
             ref TimeSpan duration, ref ClipParameters parameters, ref LibraryName libraryType, ref List<TextArea> textAreas,
             ref SourceType sourceType)
         {
-            List<XElement> entries = m_file.Entries;
-            if (index < 0 || index >= entries.Count)
+            XElement entry = m_file.Entries.ElementAtOrDefault(index);
+            if (entry == null)
             {
                 return false;
             }
 
-            XElement entry = entries[index];
             uniqueID = (Guid)entry.Attribute("UniqueID");
             name = (string)entry.Attribute("Name");
             fullPath = (string)entry.Attribute("FullPath");

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Media.Imaging;
 using System.Xml.Linq;
 using Calvirel.BrabeLor.Models;
@@ -12,14 +13,12 @@ namespace Calvirel.BrabeLor.DAL
     /// Keeps the graphic library in one XML file of the user's folder, filled from the default graphics
     /// shipped beside the assembly.
     /// </summary>
-    public class GraphicLibraryDAL
+    public class GraphicLibraryDAL : DefaultsLibraryDAL
     {
-        private const string FileName = "Graphics.xml";
         private static GraphicLibraryDAL m_instance;
-        private readonly LibraryXmlFile m_file = new LibraryXmlFile(FileName, "Graphics");
-        private List<XElement> m_defaults;
 
         private GraphicLibraryDAL()
+            : base("Graphics.xml", "Graphics")
         {
         }
 
@@ -34,21 +33,11 @@ namespace Calvirel.BrabeLor.DAL
         }
 
         /// <summary>
-        /// Gets the number of entries of the user's file; after <see cref="ReLoadDefaultGraphicLibrary"/>,
-        /// the number of default graphics, which the library then adds to the file.
-        /// </summary>
-        public int LibraryItemsCount
-        {
-            get { return (m_defaults != null) ? m_defaults.Count : m_file.Entries.Count; }
-        }
-
-        /// <summary>
         /// Loads the default graphics and empties the user's file.
         /// </summary>
         public void ReLoadDefaultGraphicLibrary()
         {
-            m_defaults = LibraryXmlFile.LoadDefaults(FileName);
-            m_file.Clear();
+            ReloadDefaults();
         }
 
         /// <summary>
@@ -58,12 +47,13 @@ namespace Calvirel.BrabeLor.DAL
             ref string fileName, ref BitmapSource thumbnail, ref TimeSpan duration, ref int textType, ref List<TextArea> supportedAreas,
             ref SourceType sourceType, ref GraphicLocation location, ref int size)
         {
-            if (m_defaults == null || index < 0 || index >= m_defaults.Count)
+            XElement entry = GetDefaultAt(index);
+            if (entry == null)
             {
                 return false;
             }
 
-            ReadGraphic(m_defaults[index], ref uniqueID, ref name, ref path, ref thumbnailPath, ref fileName, ref duration, ref textType,
+            ReadGraphic(entry, ref uniqueID, ref name, ref path, ref thumbnailPath, ref fileName, ref duration, ref textType,
                 ref supportedAreas, ref sourceType, ref location, ref size);
             thumbnail = Images.GetImageThumbnail(thumbnailPath);
             return true;
@@ -76,15 +66,15 @@ namespace Calvirel.BrabeLor.DAL
             ref string fileName, ref string description, ref TimeSpan duration, ref int textType, ref List<TextArea> supportedAreas,
             ref SourceType sourceType, ref GraphicLocation location, ref int size)
         {
-            List<XElement> entries = m_file.Entries;
-            if (index < 0 || index >= entries.Count)
+            XElement entry = m_file.Entries.ElementAtOrDefault(index);
+            if (entry == null)
             {
                 return false;
             }
 
-            ReadGraphic(entries[index], ref uniqueID, ref name, ref path, ref thumbnailPath, ref fileName, ref duration, ref textType,
+            ReadGraphic(entry, ref uniqueID, ref name, ref path, ref thumbnailPath, ref fileName, ref duration, ref textType,
                 ref supportedAreas, ref sourceType, ref location, ref size);
-            description = (string)entries[index].Attribute("Description");
+            description = (string)entry.Attribute("Description");
             return true;
         }
 
@@ -113,14 +103,6 @@ namespace Calvirel.BrabeLor.DAL
         public bool SwitchGraphicItemToRootElement(string sourceID, string targetID)
         {
             return m_file.Switch(sourceID, targetID);
-        }
-
-        /// <summary>
-        /// Renames the entry; false when it is not there.
-        /// </summary>
-        public bool Rename(string uniqueID, string oldName, string newName)
-        {
-            return m_file.Rename(uniqueID, oldName, newName);
         }
 
         private static void ReadGraphic(XElement entry, ref Guid uniqueID, ref string name, ref string path, ref string thumbnailPath,

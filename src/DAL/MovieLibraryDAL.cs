@@ -1,6 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Media.Imaging;
 using System.Xml.Linq;
 using Calvirel.BrabeLor.Utils;
@@ -71,9 +71,7 @@ namespace Calvirel.BrabeLor.DAL
         public bool GetMovieAt(int index, out Guid uniqueID, out string name, out string location, out string xmlFilePath,
             out TimeSpan duration, out BitmapSource thumbNail)
         {
-            List<XElement> entries = m_file.Entries;
-            XElement entry = (index >= 0 && index < entries.Count) ? entries[index] : null;
-            bool found = ReadMovie(entry, out uniqueID, out name, out xmlFilePath, out duration, out thumbNail);
+            bool found = ReadMovie(m_file.Entries.ElementAtOrDefault(index), out uniqueID, out name, out xmlFilePath, out duration, out thumbNail);
             location = xmlFilePath;
             return found;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Media.Imaging;
 using System.Xml.Linq;
 using Calvirel.BrabeLor.Models;
@@ -57,13 +58,12 @@ namespace Calvirel.BrabeLor.DAL
             name = location = string.Empty;
             libraryName = LibraryName.Undefined;
             sourceType = SourceType.Undefined;
-            List<XElement> entries = m_file.Entries;
-            if (index < 0 || index >= entries.Count)
+            XElement entry = m_file.Entries.ElementAtOrDefault(index);
+            if (entry == null)
             {
                 return false;
             }
 
-            XElement entry = entries[index];
             uniqueID = (Guid)entry.Attribute("UniqueID");
             name = (string)entry.Attribute("Name");
             location = (string)entry.Attribute("FullPath");

@@ -56,12 +56,12 @@ namespace Calvirel.BrabeLor.DAL
         public bool GetLibraryItemAt(int index, ref Guid uniqueID, ref string name, ref string fullPath, ref BitmapSource thumbNail,
             ref TimeSpan duration, ref List<TextArea> textAreas, ref LibraryName libraryType, ref SourceType sourceType)
         {
-            if (index < 0 || index >= Titles.Count)
+            XElement entry = Titles.ElementAtOrDefault(index);
+            if (entry == null)
             {
                 return false;
             }
 
-            XElement entry = Titles[index];
             uniqueID = (Guid)entry.Attribute("UniqueID");
             name = (string)entry.Attribute("Name");
             fullPath = LibraryXmlFile.GetPath(entry, "FullPath");

@@ -1,6 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Media.Imaging;
 using System.Xml.Linq;
 using Calvirel.BrabeLor.Models;
@@ -12,14 +12,12 @@ namespace Calvirel.BrabeLor.DAL
     /// Keeps the transition library in one XML file of the user's folder, filled from the default transitions
     /// shipped beside the assembly. A transition's file is its picture, which is also its thumbnail.
     /// </summary>
-    public class TransitionLibraryDAL
+    public class TransitionLibraryDAL : DefaultsLibraryDAL
     {
-        private const string FileName = "Transitions.xml";
         private static TransitionLibraryDAL m_instance;
-        private readonly LibraryXmlFile m_file = new LibraryXmlFile(FileName, "Transitions");
-        private List<XElement> m_defaults;
 
         private TransitionLibraryDAL()
+            : base("Transitions.xml", "Transitions")
         {
         }
 
@@ -34,21 +32,11 @@ namespace Calvirel.BrabeLor.DAL
         }
 
         /// <summary>
-        /// Gets the number of entries of the user's file; after <see cref="ReloadTransitionXmlfile"/>,
-        /// the number of default transitions, which the library then adds to the file.
-        /// </summary>
-        public int LibraryItemsCount
-        {
-            get { return (m_defaults != null) ? m_defaults.Count : m_file.Entries.Count; }
-        }
-
-        /// <summary>
         /// Loads the default transitions and empties the user's file.
         /// </summary>
         public void ReloadTransitionXmlfile()
         {
-            m_defaults = LibraryXmlFile.LoadDefaults(FileName);
-            m_file.Clear();
+            ReloadDefaults();
         }
 
         /// <summary>
@@ -57,12 +45,13 @@ namespace Calvirel.BrabeLor.DAL
         public bool GetLibraryItemAt(int index, ref Guid uniqueID, ref string name, ref string fileName, ref string description,
             ref string filePath, ref BitmapSource thumbnail, ref TimeSpan duration, ref SourceType sourceType)
         {
-            if (m_defaults == null || index < 0 || index >= m_defaults.Count)
+            XElement entry = GetDefaultAt(index);
+            if (entry == null)
             {
                 return false;
             }
 
-            ReadTransition(m_defaults[index], ref uniqueID, ref name, ref fileName, ref description, ref filePath, ref duration, ref sourceType);
+            ReadTransition(entry, ref uniqueID, ref name, ref fileName, ref description, ref filePath, ref duration, ref sourceType);
             thumbnail = Images.GetImageThumbnail(filePath);
             return true;
         }
@@ -73,13 +62,13 @@ namespace Calvirel.BrabeLor.DAL
         public bool GetLibraryItemAtDocument(int index, ref Guid uniqueID, ref string name, ref string fileName, ref string description,
             ref string filePath, ref string thumbnailPath, ref TimeSpan duration, ref SourceType sourceType)
         {
-            List<XElement> entries = m_file.Entries;
-            if (index < 0 || index >= entries.Count)
+            XElement entry = m_file.Entries.ElementAtOrDefault(index);
+            if (entry == null)
             {
                 return false;
             }
 
-            ReadTransition(entries[index], ref uniqueID, ref name, ref fileName, ref description, ref filePath, ref duration, ref sourceType);
+            ReadTransition(entry, ref uniqueID, ref name, ref fileName, ref description, ref filePath, ref duration, ref sourceType);
             thumbnailPath = filePath;
             return true;
         }
@@ -104,14 +93,6 @@ namespace Calvirel.BrabeLor.DAL
         public bool SwitchTransitionItemToRootElement(string sourceID, string targetID)
         {
             return m_file.Switch(sourceID, targetID);
-        }
-
-        /// <summary>
-        /// Renames the entry; false when it is not there.
-        /// </summary>
-        public bool Rename(string uniqueID, string oldName, string newName)
-        {
-            return m_file.Rename(uniqueID, oldName, newName);
         }
 
         private static void ReadTransition(XElement entry, ref Guid uniqueID, ref string name, ref string fileName, ref string description,
