@@ -77,13 +77,13 @@ namespace Calvirel.BrabeLor.DAL
         }
 
         /// <summary>
-        /// Moves the source entry to just before the target entry; false when either is missing.
+        /// Moves the source entry to just before the target entry; false when either is missing or both are one entry.
         /// </summary>
         public bool Switch(string source, string target, string attribute = IdAttribute)
         {
             XElement sourceEntry = Find(source, attribute);
             XElement targetEntry = Find(target, attribute);
-            if (sourceEntry == null || targetEntry == null)
+            if (sourceEntry == null || targetEntry == null || sourceEntry == targetEntry)
             {
                 return false;
             }

@@ -276,7 +276,8 @@ namespace Calvirel.BrabeLor.Libraries
                 //collapse transition
                 if (Items[index - 1].LibraryType == LibraryName.Clip || Items[index - 1].LibraryType == LibraryName.Photo)
                 {
-                    Items[index - 1].Width -= item.Width;
+                    Items[index - 1].Width -= item.Width / 2;
+                    Items[index].Width -= item.Width / 2;
                     Items.Insert(index, item);
                 }
                 else//replace transition

@@ -674,6 +674,7 @@ namespace Calvirel.BrabeLor.Libraries
                     this.Items.Move(currentIndex, this.Items.Count - 1);
                 }
 
+                this.ReCalculateTime(currentIndex, false);
                 return resultlist;
             }
 
@@ -711,24 +712,26 @@ namespace Calvirel.BrabeLor.Libraries
                 }
                 else
                 {
+                    // Move takes the item out first: a later insert index is one less once it is gone.
+                    int moveIndex = currentIndex < insertIndex ? insertIndex - 1 : insertIndex;
                     if (this.Items[candidateIndex].ReferenceStopTime
                         > ts)
                     {
                         item.ReferenceStartTime = this.Items[candidateIndex].ReferenceStopTime;
                         item.ReferenceStopTime = item.ReferenceStartTime + duration;
-                        this.Items.Move(currentIndex, insertIndex);
+                        this.Items.Move(currentIndex, moveIndex);
                         item.Margin = new Thickness(0, 0, 0, 0);
                     }
                     else
                     {
                         item.ReferenceStartTime = ts;
                         item.ReferenceStopTime = ts + duration;
-                        this.Items.Move(currentIndex, insertIndex);
+                        this.Items.Move(currentIndex, moveIndex);
                         item.Margin = new Thickness(left -
-                            this.Items[candidateIndex].ReferenceStopTime.ConvertTimeSpanToDouble(), 0, 0, 0);
+                            this.Items[moveIndex - 1].ReferenceStopTime.ConvertTimeSpanToDouble(), 0, 0, 0);
                     }
 
-                    this.ReCalculateTime(candidateIndex, false);
+                    this.ReCalculateTime(Math.Min(currentIndex, candidateIndex), false);
                 }
             }
 

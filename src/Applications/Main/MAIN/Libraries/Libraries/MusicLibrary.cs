@@ -79,22 +79,22 @@ namespace Calvirel.BrabeLor.Libraries
 			}
 			catch (FormatException e)
 			{
+				Trace.Error("Failed to initialize the audios. {0}", e.ToString());
 				for (int i = m_musics.Count - 1; i >= 1; --i)
 				{
 					m_musics.RemoveAt(i);
 				}
 				AddDefaultAudios(dal);
-				Trace.Error("Failed to initialize the audios. {0}", e.ToString());
 				throw new ApplicationException(Resources.MSG_MusicLibraryWrongFormat);
 			}
 			catch (Exception e)
 			{
+				Trace.Error("Failed to initialize the audios. {0}", e.ToString());
 				for (int i = m_musics.Count - 1; i >= 1; --i)
 				{
 					m_musics.RemoveAt(i);
 				}
 				AddDefaultAudios(dal);
-				Trace.Error("Failed to initialize the audios. {0}", e.ToString());
 				throw new ApplicationException(Resources.MSG_MusicLibraryFail);
 			}
 		}
