@@ -79,7 +79,7 @@ namespace Calvirel.BrabeLor.DAL
         /// <summary>
         /// Moves the source movie to just before the target movie, by name; false when either is missing or both names find one entry.
         /// </summary>
-        public bool SwitchMusicItemToRootElement(string sourceName, string targetName)
+        public bool SwitchMovieItemToRootElement(string sourceName, string targetName)
         {
             return m_file.Switch(sourceName, targetName, "Name");
         }

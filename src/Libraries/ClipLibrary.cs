@@ -58,10 +58,10 @@ namespace Calvirel.BrabeLor.Libraries
                             string thumbNailPath = string.Empty;
                             TimeSpan duration = new TimeSpan(0);
                             LibraryName type = LibraryName.Picture;
-                            List<TextArea> titles = new List<TextArea>();
+                            List<TextArea> supportedAreas = new List<TextArea>();
                             SourceType sourceType = SourceType.Internal;
                   
-                            if (false==clipLibrary.GetLibraryItemAt(i, ref guid, ref name, ref fullPath, ref thumbNailPath, ref duration,ref clipparame,ref type,ref titles,ref sourceType))
+                            if (false==clipLibrary.GetLibraryItemAt(i, ref guid, ref name, ref fullPath, ref thumbNailPath, ref duration,ref clipparame,ref type,ref supportedAreas,ref sourceType))
                                 continue;
 
                             //if LibraryType==video, make sure the picture or video duration is right.
@@ -84,7 +84,7 @@ namespace Calvirel.BrabeLor.Libraries
 
                             if (type == LibraryName.Title || type == LibraryName.Logo)
                             {
-                                ILibraryItem titleItem = new TitleItem(guid, fullPath, name, null,  new TimeSpan(0),duration, null, type, titles,sourceType,thumbNailPath);
+                                ILibraryItem titleItem = new TitleItem(guid, fullPath, name, null,  new TimeSpan(0),duration, null, type, supportedAreas,sourceType,thumbNailPath);
                                 m_clips.Add(titleItem);
                                 m_titles.Add(titleItem);
                             }
@@ -232,16 +232,16 @@ namespace Calvirel.BrabeLor.Libraries
                 BitmapSource thumbNailImage = null;
                 TimeSpan duration = new TimeSpan(0);
                 LibraryName type = LibraryName.Title;
-                List<TextArea> titles = new List<TextArea>();
+                List<TextArea> supportedAreas = new List<TextArea>();
                 SourceType sourceType = SourceType.Img2Mpeg;
                 try
                 {
-                    if (false == titleLibrary.GetLibraryItemAt(i, ref guid, ref name, ref fullPath, ref thumbNailImage, ref duration, ref titles, ref type, ref sourceType))
+                    if (false == titleLibrary.GetLibraryItemAt(i, ref guid, ref name, ref fullPath, ref thumbNailImage, ref duration, ref supportedAreas, ref type, ref sourceType))
                         continue;
 
                     thumbNailImage = Images.GetImageThumbnail(fullPath);
                     ILibraryItem titleItem = new TitleItem(guid, fullPath, name, null, new TimeSpan(0),
-                            duration, thumbNailImage, type, titles, sourceType, string.Empty);
+                            duration, thumbNailImage, type, supportedAreas, sourceType, string.Empty);
                     titleLibrary.AddTitleItemToRootElement(titleItem);
                     m_clips.Insert(1, titleItem);
                     m_titles.Add(titleItem);

@@ -63,13 +63,13 @@ namespace Calvirel.BrabeLor.Libraries
 
                             if (graphicDAL.GetLibraryItemAtDocument(i, ref uniqueID, ref name, ref path, ref thumbnailImagePath, ref filePath, ref sourceinfo, ref startTime, ref textType, ref supportedAreas, ref sourceType, ref location, ref size))
                             {
-                                GraphicItem studioItem = new GraphicItem(uniqueID, thumbnailImagePath, name, path, TimeSpan.Zero, startTime, thumbnail, sourceType, sourceinfo);
-                                studioItem.TextType = (TextSupportType)textType;
-                                studioItem.SupportedAreas = supportedAreas;
-                                studioItem.Filename = filePath;
-                                studioItem.Location = location;
-                                studioItem.Size = size;
-                                m_items.Add(studioItem);
+                                GraphicItem graphicItem = new GraphicItem(uniqueID, thumbnailImagePath, name, path, TimeSpan.Zero, startTime, thumbnail, sourceType, sourceinfo);
+                                graphicItem.TextType = (TextSupportType)textType;
+                                graphicItem.SupportedAreas = supportedAreas;
+                                graphicItem.Filename = filePath;
+                                graphicItem.Location = location;
+                                graphicItem.Size = size;
+                                m_items.Add(graphicItem);
                             }
                             else
                             {
@@ -146,15 +146,15 @@ namespace Calvirel.BrabeLor.Libraries
                 {
                     if (graphicDAL.GetLibraryItemAt(i, ref uniqueID, ref name, ref path, ref thumbnailImagePath, ref filePath, ref thumbnail, ref startTime, ref textType, ref supportedAreas, ref sourceType, ref location, ref size))
                     {
-                        GraphicItem studioItem = new GraphicItem(uniqueID, thumbnailImagePath, name, path, TimeSpan.Zero, startTime, thumbnail, sourceType, String.Empty);
-                        studioItem.TextType = (TextSupportType)textType;
-                        studioItem.SupportedAreas = supportedAreas;
-                        studioItem.Filename = filePath;
-                        studioItem.Location = location;
-                        studioItem.Size = size;
-                        m_items.Add(studioItem);
+                        GraphicItem graphicItem = new GraphicItem(uniqueID, thumbnailImagePath, name, path, TimeSpan.Zero, startTime, thumbnail, sourceType, String.Empty);
+                        graphicItem.TextType = (TextSupportType)textType;
+                        graphicItem.SupportedAreas = supportedAreas;
+                        graphicItem.Filename = filePath;
+                        graphicItem.Location = location;
+                        graphicItem.Size = size;
+                        m_items.Add(graphicItem);
 
-                        graphicDAL.AddGraphicItemToRootElement(studioItem);
+                        graphicDAL.AddGraphicItemToRootElement(graphicItem);
                     }
                     else
                     {

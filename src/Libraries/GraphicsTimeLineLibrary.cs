@@ -299,19 +299,19 @@ namespace Calvirel.BrabeLor.Libraries
             }
             else
             {
-                int margin = itemIndex - 1;
-                if (Items[margin] == draggedItem)
+                int previousIndex = itemIndex - 1;
+                if (Items[previousIndex] == draggedItem)
                 {
-                    margin -= 1;
+                    previousIndex -= 1;
                 }
 
-                double preop = 0;
-                if (margin > -1)
+                double preStopTime = 0;
+                if (previousIndex > -1)
                 {
-                    preop = Items[margin].ReferenceStopTime.ConvertTimeSpanToDouble();
+                    preStopTime = Items[previousIndex].ReferenceStopTime.ConvertTimeSpanToDouble();
                 }
 
-                draggedItem.Margin = new Thickness(left - preop, 0, 0, 0);
+                draggedItem.Margin = new Thickness(left - preStopTime, 0, 0, 0);
             }
 
             draggedItem.ReferenceStartTime = startTime;

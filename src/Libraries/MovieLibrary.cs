@@ -120,7 +120,7 @@ namespace Calvirel.BrabeLor.Libraries
 
 				try
 				{
-					if (!MovieLibraryDAL.GetInstance().SwitchMusicItemToRootElement(sourceItem.Name, targetItem.Name))
+					if (!MovieLibraryDAL.GetInstance().SwitchMovieItemToRootElement(sourceItem.Name, targetItem.Name))
 					{
 						return;
 					}
