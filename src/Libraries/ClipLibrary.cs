@@ -265,23 +265,21 @@ namespace Calvirel.BrabeLor.Libraries
 
             if (true == IntroOutroLibraryDAL.GetInstance().GetIntro(ref guid, ref name, ref fullPath, ref thumbNailImage, ref duration))
             {
-                ILibraryItem introItem = new ClipItem(guid, fullPath, name, string.Empty, new TimeSpan(0),
+                ClipItem introItem = new ClipItem(guid, fullPath, name, string.Empty, new TimeSpan(0),
                         duration, thumbNailImage, type, sourceType, string.Empty);
                 m_clips.Add(introItem);
                 m_introOutros.Add(introItem);
-                ClipItem clipItem = (ClipItem)introItem;
-                IntroOutroLibraryDAL.GetInstance().AddIntroOutroItemToRootElement(clipItem);
+                IntroOutroLibraryDAL.GetInstance().AddIntroOutroItemToRootElement(introItem);
             }
 
             type = LibraryName.Outro;
             if (true == IntroOutroLibraryDAL.GetInstance().GetOutro(ref guid, ref name, ref fullPath, ref thumbNailImage, ref duration))
             {
-                ILibraryItem outroItem = new ClipItem(guid, fullPath, name, string.Empty, new TimeSpan(0),
+                ClipItem outroItem = new ClipItem(guid, fullPath, name, string.Empty, new TimeSpan(0),
                         duration, thumbNailImage, type, sourceType, string.Empty);
                 m_clips.Add(outroItem);
                 m_introOutros.Add(outroItem);
-                ClipItem clipItem = (ClipItem)outroItem;
-                IntroOutroLibraryDAL.GetInstance().AddIntroOutroItemToRootElement(clipItem);
+                IntroOutroLibraryDAL.GetInstance().AddIntroOutroItemToRootElement(outroItem);
             }
         }
 
@@ -362,11 +360,10 @@ namespace Calvirel.BrabeLor.Libraries
                     duration,
                     parameters))
                 {
-                    ILibraryItem clipItem = new ClipItem(guid, newfullPath, name, null, new TimeSpan(0), duration, thumbNail, libraryType, sourceType, string.Empty);
+                    ClipItem clipItem = new ClipItem(guid, newfullPath, name, null, new TimeSpan(0), duration, thumbNail, libraryType, sourceType, string.Empty);
                     m_clips.Insert(1, clipItem);
                     // Add clip item to the Root element of the xml.
-                    ClipItem newclipItem = (ClipItem)clipItem;
-                    clipLibrary.AddClipItemToXmlRootElement(newclipItem);
+                    clipLibrary.AddClipItemToXmlRootElement(clipItem);
                     return clipItem;
                 }
                 else

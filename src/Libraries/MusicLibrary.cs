@@ -174,11 +174,10 @@ namespace Calvirel.BrabeLor.Libraries
 			Guid uniqueID = Guid.NewGuid();
 			if (dal.AddItem(uniqueID, name, filePath, libraryName, sourceType))
 			{
-				ILibraryItem item = new MusicItem(uniqueID, filePath, name, null, TimeSpan.Zero, duration, thumb, libraryName, sourceType);
+				MusicItem item = new MusicItem(uniqueID, filePath, name, null, TimeSpan.Zero, duration, thumb, libraryName, sourceType);
 				m_musics.Insert(1, item);
 
-				MusicItem libraryitem = item as MusicItem;
-				dal.AddMusicItemToRootElement(libraryitem);
+				dal.AddMusicItemToRootElement(item);
 
 				return item;
 			}

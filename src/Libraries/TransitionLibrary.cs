@@ -134,11 +134,11 @@ namespace Calvirel.BrabeLor.Libraries
                 {
                     if (instance.GetLibraryItemAt(i, ref guidOfLibrary, ref title, ref strFileName, ref description, ref filePath, ref thumbnailImage, ref defaultDuration, ref sourceType))
                     {
-                        ILibraryItem item = new TransitionItem(guidOfLibrary, filePath, title, description, TimeSpan.Zero, defaultDuration, thumbnailImage, sourceType,string.Empty);
+                        TransitionItem item = new TransitionItem(guidOfLibrary, filePath, title, description, TimeSpan.Zero, defaultDuration, thumbnailImage, sourceType,string.Empty);
                         item.Filename = strFileName;
                         
                         m_items.Add(item);
-                        instance.AddTransitionItemToRootElement((TransitionItem)item);
+                        instance.AddTransitionItemToRootElement(item);
                     }
                     else
                     {

@@ -244,14 +244,12 @@ namespace Calvirel.BrabeLor.Libraries
             if (element.LibraryType == LibraryName.TimelineTransition)
             {
                 beginIndex = index - 1;
-                index = beginIndex;
             }
             else
             {
                 beginIndex = index;
             }
-            index = beginIndex;
-            this.ReCalculateTime(index, false);
+            this.ReCalculateTime(beginIndex, false);
         }
 
        
@@ -288,7 +286,7 @@ namespace Calvirel.BrabeLor.Libraries
         public override IMovieElement AddItem(ILibraryItem draggedItem, IMovieElement onLineItem)
         {
             if (onLineItem == null)
-                return AddItem(draggedItem as ILibraryItem, -1);
+                return AddItem(draggedItem, -1);
 
             int index = Items.IndexOf(onLineItem);
             IMovieElement newItem = CreateItem(draggedItem);
@@ -397,10 +395,10 @@ namespace Calvirel.BrabeLor.Libraries
         public override object ExchangeItem(IMovieElement draggedItem, IMovieElement onLineItem)
         {
             if (onLineItem == null)
-                return ExchangeItem(draggedItem as IMovieElement, -1, null);
+                return ExchangeItem(draggedItem, -1, null);
 
-            int currentIndex = Items.IndexOf(draggedItem as IMovieElement);
-            int onLineIndex = Items.IndexOf(onLineItem as IMovieElement);
+            int currentIndex = Items.IndexOf(draggedItem);
+            int onLineIndex = Items.IndexOf(onLineItem);
             int beginIndex = currentIndex;
 
             Guid nextUniqueID = Guid.Empty;
