@@ -21,13 +21,13 @@ namespace Calvirel.BrabeLor.Libraries
         ObservableCollection<ILibraryItem> m_clips;
         List<ILibraryItem> m_titles;
         List<ILibraryItem> m_introOutros;
-        readonly TimeSpan DefaultPictureDuration = new TimeSpan(0);
+        readonly TimeSpan DefaultPictureDuration = TimeSpan.Zero;
         public event ClipLibraryLoadedFinishedHandler OnClipLibraryLoadedFinished;
 
         public ClipLibrary()
         {
             m_clips = new ObservableCollection<ILibraryItem>();
-            ILibraryItem imports = new ClipItem(Guid.Empty, null, null,"Import",new TimeSpan(0),new TimeSpan(0), null, LibraryName.Import, SourceType.Internal, string.Empty);
+            ILibraryItem imports = new ClipItem(Guid.Empty, null, null,"Import",TimeSpan.Zero,TimeSpan.Zero, null, LibraryName.Import, SourceType.Internal, string.Empty);
             m_clips.Add(imports);
 
             m_titles = new List<ILibraryItem>();
@@ -56,7 +56,7 @@ namespace Calvirel.BrabeLor.Libraries
                             string name = string.Empty;
                             string fullPath = string.Empty;
                             string thumbNailPath = string.Empty;
-                            TimeSpan duration = new TimeSpan(0);
+                            TimeSpan duration = TimeSpan.Zero;
                             LibraryName type = LibraryName.Picture;
                             List<TextArea> supportedAreas = new List<TextArea>();
                             SourceType sourceType = SourceType.Internal;
@@ -84,13 +84,13 @@ namespace Calvirel.BrabeLor.Libraries
 
                             if (type == LibraryName.Title || type == LibraryName.Logo)
                             {
-                                ILibraryItem titleItem = new TitleItem(guid, fullPath, name, null,  new TimeSpan(0),duration, null, type, supportedAreas,sourceType,thumbNailPath);
+                                ILibraryItem titleItem = new TitleItem(guid, fullPath, name, null,  TimeSpan.Zero,duration, null, type, supportedAreas,sourceType,thumbNailPath);
                                 m_clips.Add(titleItem);
                                 m_titles.Add(titleItem);
                             }
                             else
                             {
-                                ILibraryItem clipItem = new ClipItem(guid, fullPath, name, null, new TimeSpan(0), duration, null, type, sourceType, thumbNailPath);
+                                ILibraryItem clipItem = new ClipItem(guid, fullPath, name, null, TimeSpan.Zero, duration, null, type, sourceType, thumbNailPath);
                                 m_clips.Add(clipItem);
                                 
                                 if (type == LibraryName.Intro || type == LibraryName.Outro)
@@ -156,7 +156,7 @@ namespace Calvirel.BrabeLor.Libraries
                             }
                             else
                             {
-                                bitmapSource = Images.GetVideoThumbnail(clipItem.FullPath, new TimeSpan(0));
+                                bitmapSource = Images.GetVideoThumbnail(clipItem.FullPath, TimeSpan.Zero);
                             }
                             break;
                         case LibraryName.Outro:
@@ -230,7 +230,7 @@ namespace Calvirel.BrabeLor.Libraries
                 string name = string.Empty;
                 string fullPath = string.Empty;
                 BitmapSource thumbNailImage = null;
-                TimeSpan duration = new TimeSpan(0);
+                TimeSpan duration = TimeSpan.Zero;
                 LibraryName type = LibraryName.Title;
                 List<TextArea> supportedAreas = new List<TextArea>();
                 SourceType sourceType = SourceType.Img2Mpeg;
@@ -240,7 +240,7 @@ namespace Calvirel.BrabeLor.Libraries
                         continue;
 
                     thumbNailImage = Images.GetImageThumbnail(fullPath);
-                    ILibraryItem titleItem = new TitleItem(guid, fullPath, name, null, new TimeSpan(0),
+                    ILibraryItem titleItem = new TitleItem(guid, fullPath, name, null, TimeSpan.Zero,
                             duration, thumbNailImage, type, supportedAreas, sourceType, string.Empty);
                     titleLibrary.AddTitleItemToRootElement(titleItem);
                     m_clips.Insert(1, titleItem);
@@ -259,13 +259,13 @@ namespace Calvirel.BrabeLor.Libraries
             string name = string.Empty;
             string fullPath = string.Empty;
             BitmapSource thumbNailImage = null;
-            TimeSpan duration = new TimeSpan(0);
+            TimeSpan duration = TimeSpan.Zero;
             LibraryName type = LibraryName.Intro;
             SourceType sourceType = SourceType.Img2Mpeg;
 
             if (true == IntroOutroLibraryDAL.GetInstance().GetIntro(ref guid, ref name, ref fullPath, ref thumbNailImage, ref duration))
             {
-                ClipItem introItem = new ClipItem(guid, fullPath, name, string.Empty, new TimeSpan(0),
+                ClipItem introItem = new ClipItem(guid, fullPath, name, string.Empty, TimeSpan.Zero,
                         duration, thumbNailImage, type, sourceType, string.Empty);
                 m_clips.Add(introItem);
                 m_introOutros.Add(introItem);
@@ -275,7 +275,7 @@ namespace Calvirel.BrabeLor.Libraries
             type = LibraryName.Outro;
             if (true == IntroOutroLibraryDAL.GetInstance().GetOutro(ref guid, ref name, ref fullPath, ref thumbNailImage, ref duration))
             {
-                ClipItem outroItem = new ClipItem(guid, fullPath, name, string.Empty, new TimeSpan(0),
+                ClipItem outroItem = new ClipItem(guid, fullPath, name, string.Empty, TimeSpan.Zero,
                         duration, thumbNailImage, type, sourceType, string.Empty);
                 m_clips.Add(outroItem);
                 m_introOutros.Add(outroItem);
@@ -335,7 +335,7 @@ namespace Calvirel.BrabeLor.Libraries
                 if (string.Compare(ext, ".avi", true) == 0 || 
                     string.Compare(ext, ".wmv", true) == 0)
                 {
-                     thumbNail = Images.GetVideoThumbnail(newfullPath, new TimeSpan(0));
+                     thumbNail = Images.GetVideoThumbnail(newfullPath, TimeSpan.Zero);
                      duration = DirectShowUtil.GetVideoDuration(newfullPath);
                      libraryType = LibraryName.Video;
                 }
@@ -360,7 +360,7 @@ namespace Calvirel.BrabeLor.Libraries
                     duration,
                     parameters))
                 {
-                    ClipItem clipItem = new ClipItem(guid, newfullPath, name, null, new TimeSpan(0), duration, thumbNail, libraryType, sourceType, string.Empty);
+                    ClipItem clipItem = new ClipItem(guid, newfullPath, name, null, TimeSpan.Zero, duration, thumbNail, libraryType, sourceType, string.Empty);
                     m_clips.Insert(1, clipItem);
                     // Add clip item to the Root element of the xml.
                     clipLibrary.AddClipItemToXmlRootElement(clipItem);
